@@ -153,6 +153,7 @@ public class jobs : fresh {
 	[Fact]
 	public void the_third_hit_fails_the_level_and_saves_no_points()
 	{
+		Advertisement.ready = true;
 		gamemanag m = run(1);
 		play.line("coin");
 		play.line("wait 5");
@@ -166,6 +167,7 @@ public class jobs : fresh {
 		Assert.True(m.levelfailedpanel.activeSelf);
 		Assert.False(m.animationplayer.activeSelf);
 		Assert.False(m.buttonon.activeSelf || m.buttonoff.activeSelf);
+		Assert.Equal(1, Advertisement.shown);
 		Assert.Contains("defaultBanner", banners);
 		play.line("wait 1");
 		Assert.Equal(0, PlayerPrefs.GetInt("score"));
