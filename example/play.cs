@@ -144,9 +144,9 @@ public static class play {
 		MethodInfo click = script.GetType().GetMethod(words[0]);
 		if (keys.TryGetValue(words[0], out Action key)) {
 			key();
-		} else if (words[0] == "wait" && words.Length == 2) {
-			return (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / frame);
-		} else if (click != null && click.DeclaringType == script.GetType() && click.GetParameters().Length == words.Length - 1) {
+		} else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) {
+			return (int)Math.Round(seconds / frame);
+		} else if (click != null && click.DeclaringType == script.GetType() && click.GetParameters().Length == words.Length - 1 && words.Skip(1).All(word => int.TryParse(word, out _))) {
 			// The engine's Button takes no click while it is not interactable.
 			if (!(script is gerragecontrol garage && click.Name == "next" && !garage.nextBtn.interactable))
 				click.Invoke(script, words.Skip(1).Select(word => (object)int.Parse(word)).ToArray());

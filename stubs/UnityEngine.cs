@@ -168,13 +168,21 @@ namespace UnityEngine
 		public static float Range(float min, float max) => min + (max - min) * random.Next(int.MaxValue) / (float)(int.MaxValue - 1);
 	}
 
-	/// <summary>Held in memory.</summary>
+	/// <summary>Held in memory; where the host names a file (Keep), also saved there between runs, as a device keeps them.</summary>
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+		static Dictionary<string, int> ints = new Dictionary<string, int>();
+		static string file;
 		public static int GetInt(string key) => ints.TryGetValue(key, out int value) ? value : 0;
-		public static void SetInt(string key, int value) { ints[key] = value; }
-		public static void DeleteAll() { ints.Clear(); }
+		public static void SetInt(string key, int value) { ints[key] = value; save(); }
+		public static void DeleteAll() { ints.Clear(); save(); }
+		public static void Keep(string path)
+		{
+			file = path;
+			if (System.IO.File.Exists(path))
+				ints = System.IO.File.ReadAllLines(path).Select(line => line.Split(' ')).ToDictionary(pair => pair[0], pair => int.Parse(pair[1]));
+		}
+		static void save() { if (file != null) System.IO.File.WriteAllLines(file, ints.Select(pair => pair.Key + " " + pair.Value)); }
 	}
 
 	/// <summary>The host's entry, not the engine's API: the loaded scene's objects and one frame of the loop.</summary>
