@@ -234,7 +234,7 @@ namespace UnityEngine
 			float bottom = own.center.y - own.extents.y;
 			body.velocity.y -= 9.81f * Time.deltaTime;
 			t.position = t.position + body.velocity * Time.deltaTime;
-			float moved = bottom + body.velocity.y * Time.deltaTime;
+			float moved = t.position.y - own.extents.y;
 			foreach (Collider other in colliders(body.gameObject))
 			{
 				Bounds box = other.bounds;

@@ -1,5 +1,4 @@
 // Stand-in for the engine's UI and scene manager, not their code: the members the scripts call.
-using System;
 
 namespace UnityEngine.UI
 {
