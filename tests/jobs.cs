@@ -326,13 +326,13 @@ public class rules : fresh {
 	}
 
 	[Fact]
-	public void two_pickups_in_one_frame_count_once()
+	public void two_pickups_in_one_frame_both_count()
 	{
 		gamemanag m = run(1);
 		play.act("coin");
 		play.act("coin");
 		Engine.Frame(play.frame);
-		Assert.Equal("10", m.coin.text);
+		Assert.Equal("20", m.coin.text);
 	}
 
 	[Fact]

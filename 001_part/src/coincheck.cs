@@ -4,9 +4,9 @@ public class coincheck : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		// The pickup only raises the flag; gamemanag adds the points on its next Update.
+		// The pickup only counts itself; gamemanag adds the points on its next Update.
 		if (other.gameObject.tag == "Player") {
-			gamemanag.coinpick = 1;
+			gamemanag.coinpick++;
 			gameObject.SetActive(false);
 		}
 	}

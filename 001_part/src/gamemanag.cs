@@ -9,8 +9,8 @@ using UnityEngine.Advertisements;
 /// </summary>
 public class gamemanag : MonoBehaviour {
 	/// <summary>
-	/// A pickup sets this to 1, and each frame in which it is 1 adds 10 points. Two pickups in the
-	/// same frame therefore count as one.
+	/// Each pickup adds 1 to this, and the next frame adds 10 points for each, so pickups in the
+	/// same frame all count.
 	/// </summary>
 	public static int coinpick=0;
 	public Text coin;
@@ -305,10 +305,10 @@ public class gamemanag : MonoBehaviour {
 	
 	
 	void Update () {
-		if(coinpick==1)
+		if(coinpick>0)
 		{
 			// Each coin is worth 10 points; for example, 25 pickups show 250.
-			userscore+=10;
+			userscore+=10*coinpick;
 			coin.text=""+userscore;
 			coinpick=0;
 		}
