@@ -15,22 +15,19 @@ public partial class BallControl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool pressed = true;
-
 		var torque = Input.GetAxis("Horizontal") * rotationSpeed;
 		torque *= Time.deltaTime;
 
 		GetComponent<Rigidbody>().AddRelativeTorque(Vector3.back * torque);
 
-		if (Input.GetKeyDown("w") == pressed)
+		if (Input.GetKeyDown("w"))
 		{
 			if (Grounded())
 			{
-				var height = jumpHeight;
 				var velocity = GetComponent<Rigidbody>().velocity;
 				
 				// Replaces vertical speed outright, so every jump launches at the same speed.
-				velocity.y = height;
+				velocity.y = jumpHeight;
 
 				GetComponent<Rigidbody>().velocity = velocity;
 			}
