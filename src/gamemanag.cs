@@ -335,10 +335,10 @@ public class gamemanag : MonoBehaviour {
 			admob.Admob.Instance().showBannerRelative(admob.AdSize.MediumRectangle, admob.AdPosition.TOP_LEFT, 0, "defaultBanner");
 			// The run's points are added to the saved total that pays for character unlocks. For
 			// example, a saved 900 plus a 150-point run gives 1050.
-			int te = PlayerPrefs.GetInt("score");
-			te=te+userscore;
-			print(te);
-			PlayerPrefs.SetInt("score",te);
+			int total = PlayerPrefs.GetInt("score");
+			total=total+userscore;
+			print(total);
+			PlayerPrefs.SetInt("score",total);
 			// Cleared last so this block runs only once per completion.
 			levelcomplete=0;
 		}
